@@ -1,0 +1,5 @@
+/// <summary>
+/// Generic Dialog Message
+/// Called "GenericDialogMessage" to avoid conflicts
+/// </summary>
+public delegate void GenericDialogMessage();
