@@ -22,5 +22,9 @@ public enum CurrentGameState
     /// <summary>
     /// Game does nothing
     /// </summary>
-    GS_Unititialized
+    GS_Unititialized,
+    /// <summary>
+    /// In the options screen
+    /// </summary>
+    GS_Options
 }

@@ -101,8 +101,7 @@ public class GE_ColorOverride : GameEventBase
 		GameEventEditor.DoGUIBool("Override Screen Color:", ref colorOverride.mOverrideScreenColor);
 		if (colorOverride.mOverrideScreenColor)
 		{
-			// This edits the screen colour even though the label reads as ambient.
-			GameEventEditor.DoGUIColor("Ambient Color:", ref colorOverride.mScreenColor);
+			GameEventEditor.DoGUIColor("Screen Color:", ref colorOverride.mScreenColor);
 		}
 		GameEventEditor.DoGUIFloat("Blend in time:", ref colorOverride.mBlendInTime, colorOverride);
 		GameEventEditor.DoGUIFloat("Duration", ref colorOverride.mDuration, colorOverride);

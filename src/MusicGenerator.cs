@@ -86,7 +86,7 @@ public class MusicGenerator : MonoBehaviour
 		// second.
 		if (state != CurrentGameState.GS_Playing && state != CurrentGameState.GS_GameOver)
 		{
-			FadeMusic(0.0f, 0.5f, 0);
+			FadeMusic(0.0f, 0.5f, 2);
 			FadeMusic(0.0f, 0.5f,1);
 		}
 	}

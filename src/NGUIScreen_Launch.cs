@@ -414,8 +414,8 @@ public class NGUIScreen_Launch : NGUIScreen_Base, LatestNewsListener
     IEnumerator CheckForNewVersion()
     {
         GameState game = Game();
-        // Runs only once per screen instance when a GameState exists. checkedVersion is never set
-        // here, so repeat logins check again.
+        // Runs only once per screen instance when a GameState exists. checkedVersion is set once
+        // the check has run, so repeat logins skip it.
         if (!game || checkedVersion) yield break;
         
         NGUIManager.Instance().Dialog(StringManager.GetString("promptHdr_CheckUpdate", true), 
@@ -428,6 +428,7 @@ public class NGUIScreen_Launch : NGUIScreen_Base, LatestNewsListener
         game.StartCoroutine(game.CheckForGameUpdate());
         
         while (!game.bFinishedVersionCheck) yield return null;
+        checkedVersion = true;
         
         // Closes the "please wait" dialog before any update prompt is shown.
         NGUIManager.Instance().DialogClose();

@@ -429,12 +429,12 @@ public class WorldBrowser : MonoBehaviour, IHorizontalDraggable
 		{
 			previewObject.name = worldIndex.ToString();
 			previewObject.transform.parent = previewObjRoot.transform;
-			// Placement uses the list index at creation time; removing an earlier world leaves
-			// later previews at their old slots.
-			previewObject.transform.localPosition = new Vector3((float)worldIndex * previewObjectSpacing, 0f, 0f);
 			previewObject.transform.localRotation = Quaternion.identity;
 			previewObject.transform.localScale = Vector3.one;
 		}
+		// Placed by the current list index on every setup, so removing an earlier world moves
+		// later previews into their new slots.
+		previewObject.transform.localPosition = new Vector3((float)worldIndex * previewObjectSpacing, 0f, 0f);
 		// Only the selected world and its direct neighbours are active, e.g. selection 5 keeps 4,
 		// 5 and 6.
 		bool isNearSelection = Mathf.Abs(selectedWorldIndex - worldIndex) < 2;

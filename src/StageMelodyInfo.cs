@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class StageMelodyInfo
+{
+	public AudioClip mMusicTrack;
+}
