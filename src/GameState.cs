@@ -81,8 +81,9 @@ public class GameState : MonoBehaviour
 		launchScreen.DoStartupInit();
 		// The splash screen shows from the next frame; it stays up a moment before it fades.
 		yield return new WaitForSeconds(1.0f);
-		launchScreen.FadeOutSplashScreen();
+		// The menu is built on login, so the fade's auto-select finds its first button.
 		launchScreen.LoginFinished();
+		launchScreen.FadeOutSplashScreen();
 	}
 
 	/// <summary>

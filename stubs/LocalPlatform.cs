@@ -56,6 +56,14 @@ public partial class LocalPlatform : IPlatform
 		return signedIn ? "Signed in as " + userName : "Not signed in";
 	}
 
+	/// <summary>
+	/// The local user's profile is their data folder.
+	/// </summary>
+	public void OnProfileClicked(GameObject gobj)
+	{
+		Application.OpenURL(new Uri(Path.GetFullPath(dataFolder)).AbsoluteUri);
+	}
+
 	public bool SupportsLatestNews()
 	{
 		return true;
@@ -143,7 +151,6 @@ public partial class LocalPlatform : IPlatform
 	public bool SetStat(string statName, int stat, bool unlockAchievements) { throw new NotSupportedException(); }
 	public void StatsPostLoad(PlayerCurrentStats stats) { throw new NotSupportedException(); }
 	public bool StoreStats() { throw new NotSupportedException(); }
-	public void OnProfileClicked(GameObject gobj) { throw new NotSupportedException(); }
 	public IEnumerator DoSaveOnline(Dictionary<string, object> data, bool forceLocalVersion, Action onComplete, Action<string> onFailed) { throw new NotSupportedException(); }
 	public IEnumerator DoLoadOnline(Action<SaveGame.SaveKeyValue[]> onComplete, Action<string> onFailed) { throw new NotSupportedException(); }
 	public bool CloudFileExists(string fileName) { throw new NotSupportedException(); }

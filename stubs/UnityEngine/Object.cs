@@ -355,6 +355,13 @@ namespace UnityEngine
 			return t;
 		}
 
+		public bool IsChildOf(Transform p)
+		{
+			for (Transform t = this; t != null; t = t.parentTransform)
+				if (t == p) return true;
+			return false;
+		}
+
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
