@@ -213,6 +213,7 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices = new Vector3[0];
 		public Bounds bounds;
+		internal MeshFilter owner;
 
 		// Merges the instances' vertices, each through its matrix.
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
@@ -246,23 +247,19 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		Mesh shared;
-		bool unique;
 
-		public Mesh sharedMesh { get { return shared; } set { shared = value; unique = false; } }
+		public Mesh sharedMesh { get { return shared; } set { shared = value; } }
 
-		// As in Unity, reading mesh gives this filter its own copy of the shared mesh.
+		// As in Unity, reading mesh gives this filter its own copy of a mesh it doesn't own yet.
 		public Mesh mesh
 		{
 			get
 			{
-				if (shared && !unique)
-				{
-					shared = new Mesh { name = shared.name, vertices = (Vector3[])shared.vertices.Clone(), bounds = shared.bounds };
-					unique = true;
-				}
+				if (shared && shared.owner != this)
+					shared = new Mesh { name = shared.name, vertices = (Vector3[])shared.vertices.Clone(), bounds = shared.bounds, owner = this };
 				return shared;
 			}
-			set { shared = value; unique = true; }
+			set { shared = value; if (value) value.owner = this; }
 		}
 	}
 
