@@ -25,6 +25,12 @@ public partial class LocalPlatform
 		info.name = doc.DocumentElement.GetAttribute("world_name");
 		info.author = doc.DocumentElement.GetAttribute("world_author");
 		info.description = doc.DocumentElement.GetAttribute("world_description");
+		// A user world's rating, when its file has one.
+		string rating = doc.DocumentElement.GetAttribute("rating");
+		if (rating.Length > 0)
+		{
+			info.rating = float.Parse(rating, System.Globalization.CultureInfo.InvariantCulture);
+		}
 		info.precacheMetadataState = WorldInfo.PrecacheState.Precached;
 		if (onComplete != null)
 		{

@@ -161,7 +161,7 @@ public class WorldBrowserTests
 	}
 
 	[Theory]
-	[InlineData("User Worlds", "rating: 0.00\nWeave between canyon walls.", "Pilot42")]
+	[InlineData("User Worlds", "rating: 4.50\nWeave between canyon walls.", "Pilot42")]
 	[InlineData("Editor", "A world made in the level editor.", null)]
 	public void UserWorldsShowRatingAndAuthorOutsideTheEditor(string button, string description, string author)
 	{
