@@ -100,7 +100,6 @@ namespace UnityEngine
 	public class GUI
 	{
 		public static bool Button(Rect position, string text) { return GUILayout.Button(text); }
-		public static void Label(Rect position, string text) { GUILayout.Label(text); }
 	}
 
 	public static class GUILayout
@@ -197,7 +196,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source.name; }
 	}
 
 	public class Texture : Object { }

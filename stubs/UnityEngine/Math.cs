@@ -53,7 +53,6 @@ namespace UnityEngine
 			return From(SN.Quaternion.CreateFromYawPitchRoll(euler.y * d2r, euler.x * d2r, euler.z * d2r));
 		}
 
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 		public static Quaternion Inverse(Quaternion q) { return From(SN.Quaternion.Inverse(q.Num)); }
 		public static Quaternion operator *(Quaternion a, Quaternion b) { return From(a.Num * b.Num); }
 		public static Vector3 operator *(Quaternion q, Vector3 v) { return Vector3.From(SN.Vector3.Transform(v.Num, q.Num)); }
@@ -68,7 +67,6 @@ namespace UnityEngine
 
 		internal Matrix4x4(SN.Matrix4x4 m) { this.m = m; }
 
-		public static Matrix4x4 identity { get { return new Matrix4x4(SN.Matrix4x4.Identity); } }
 		public Vector3 MultiplyPoint(Vector3 p) { return Vector3.From(SN.Vector3.Transform(p.Num, m)); }
 		public Matrix4x4 inverse { get { SN.Matrix4x4 inv; SN.Matrix4x4.Invert(m, out inv); return new Matrix4x4(inv); } }
 

@@ -327,12 +327,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform p, bool worldPositionStays = true)
-		{
-			if (worldPositionStays) parent = p;
-			else { SetParentRaw(p); Host.SyncTree(go); }
-		}
-
 		internal void SetParentRaw(Transform p)
 		{
 			if (parentTransform != null) parentTransform.children.Remove(this);
