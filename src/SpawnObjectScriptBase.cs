@@ -19,11 +19,6 @@ public class SpawnObjectScriptBase : MonoBehaviour
 
 	public SpawnObjectSerializedInfo primitiveData;
 
-	void Awake()
-	{
-		myTransform = transform;
-	}
-
 	public SpawnObjectSerializedInfo GetPrimitiveData()
 	{
 		return primitiveData;
