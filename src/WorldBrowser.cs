@@ -173,13 +173,13 @@ public class WorldBrowser : MonoBehaviour, IHorizontalDraggable
 			// list, so the loop normally does nothing.
 			previewObjs.Clear();
 		}
+		if (selectIndex == -1)
+		{
+			selectIndex = Mathf.Max(selectedWorldIndex, 0);
+		}
 		for (int j = 0; j < worldInfoList.Count; j++)
 		{
 			AddOrUpdateWorldInfo(worldInfoList[j]);
-		}
-		if (selectIndex == -1)
-		{
-			selectIndex = selectedWorldIndex;
 		}
 		// With an empty list this becomes -1, but SelectWorldAtIndex returns early on an empty
 		// list, so nothing reads it.

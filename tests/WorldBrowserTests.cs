@@ -98,6 +98,19 @@ public class WorldBrowserTests
 	}
 
 	[Fact]
+	public void ReopeningTheBrowserKeepsTheSelection()
+	{
+		Scene s = Open("Play");
+		Host.Run(0.2f);
+		Assert.True(s.Click(">"));
+		Assert.True(s.Click(">"));
+		Assert.True(s.Click("Back"));
+		Assert.True(s.Click("Play"));
+		Assert.Equal("Credits", s.worlds.selectedWorld.localFile.name);
+		Assert.Equal(2, s.browser.SelectedWorldIndex);
+	}
+
+	[Fact]
 	public void DraggingAndEasingRestOnTheSelection()
 	{
 		Scene s = Open("Play");
