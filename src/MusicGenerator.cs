@@ -151,6 +151,7 @@ public class MusicGenerator : MonoBehaviour
 			float chunkStart = currentChunk * gridSize;
 
 			ProcessPlayerMovement(mLastPlayerPos, player.transform.position, (player.transform.position.x-chunkStart), gridSize);
+			mLastPlayerPos = player.transform.position;
 		}
 	}
 
@@ -376,8 +377,8 @@ public class MusicGenerator : MonoBehaviour
 			source.Play();
 			FadeMusic(0.2f, 5.0f,1);
 
-			// Starts in the same frame as the 0.2 fade on channel 1, so the two run together.
-			FadeMusic(0f,1.0f); //1 = default source
+			// Fades the second source out while channel 1 fades in.
+			FadeMusic(0f,1.0f,2);
 		}
 		else
 		{
@@ -504,8 +505,8 @@ public class MusicGenerator : MonoBehaviour
 
 	public void PlayOneShotFX(AudioClip clip, AudioSource source, float volume = 1.0f)
 	{
-		// The source keeps this volume after the call, and the one-shot is scaled by volume again.
-		source.volume = volume*SFXVolume;
+		// The source plays at the effects volume; only the one-shot is scaled by volume.
+		source.volume = SFXVolume;
 		source.PlayOneShot(clip, volume);
 	}
 }

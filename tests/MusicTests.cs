@@ -169,7 +169,7 @@ public class MusicTests
 		Assert.Equal(0.2f, a.volume, 3);
 		AudioSource fx = s.player.gameObject.AddComponent<AudioSource>();
 		s.music.PlayOneShotFX(s.music.PostStageTrack, fx, 0.5f);
-		Assert.Equal(0.5f * 0.75f, fx.volume, 3);
+		Assert.Equal(0.75f, fx.volume, 3);
 		Assert.Same(s.music.PostStageTrack, Assert.Single(Host.oneShots));
 		s.music.StopAll();
 		Assert.False(a.isPlaying);
