@@ -260,8 +260,8 @@ public class NGUIScreen_Launch : NGUIScreen_Base, LatestNewsListener
             quitButtonKeys.onDown = gamerTextBtnKeys.gameObject;
             gamerTextBtnKeys.onUp = quitButtonKeys.gameObject;
 
-            // Adds to onClick with +=, so each call to UpdateMenuButtons attaches one more profile
-            // handler.
+            // Removed before it is added, so repeated calls leave a single profile handler.
+            UIEventListener.Get(gamerTextBtnKeys.gameObject).onClick -= Platform.OnProfileClicked;
             UIEventListener.Get(gamerTextBtnKeys.gameObject).onClick += Platform.OnProfileClicked;
         }
     }
@@ -380,13 +380,13 @@ public class NGUIScreen_Launch : NGUIScreen_Base, LatestNewsListener
         bool newsDisabled = false;
         bool signInPass = (Platform.IsSignedIn() == true);
         
-        // News is requested at most once. After a successful fetch, later logins skip straight to
-        // hiding the panel.
+        // News is requested at most once. After a successful fetch, later logins leave the
+        // panel as it is.
         if (!newsFetched && Platform.SupportsLatestNews() && signInPass && !newsDisabled)
         {
             PopulateNewsList();
         }
-        else
+        else if (!newsFetched)
         {
             Debug.Log("No latest news");
             newsRootObj.SetActive(false);   
