@@ -757,7 +757,7 @@ public class WorldDefinition
 			}
 			else
 			{
-				mesh = mf.mesh;
+				mesh = mf.sharedMesh;
 			}
 			Vector3[] verts = mesh.vertices;
 			for (int i=0;i<verts.Length;i++)
