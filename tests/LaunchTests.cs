@@ -62,6 +62,7 @@ public class LaunchTests
 		Assert.True(scene.options.gameObject.activeSelf);
 		Assert.Equal(CurrentGameState.GS_Options, scene.game.mCurrentState);
 		scene.Click("Back");
+		scene.launch.LoginFinished();
 		Assert.True(scene.Click("Profile"));
 		Assert.Equal(new Uri(Path.GetFullPath(LocalPlatform.dataFolder)).AbsoluteUri, Assert.Single(Host.openedURLs));
 		Assert.True(scene.Click("Exit"));
@@ -101,6 +102,9 @@ public class LaunchTests
 			Assert.Contains("Version 1.0 is out\nThe first full release is here, with new worlds to race through.\n", screen);
 			Assert.Contains("Build your own worlds\nThe world editor is open to everyone: make a world and share it.\n", screen);
 			Assert.DoesNotContain("Loading News...", screen);
+			scene.launch.LoginFinished();
+			Host.Run(0.1f);
+			Assert.Equal(screen, scene.Screen());
 			Assert.True(scene.Click("Build your own worlds"));
 			Assert.Equal("http://www.studio.example/news/editor", Assert.Single(Host.openedURLs));
 			Assert.True(Host.RunUntil(() => Host.log.Any(l => l.StartsWith("Analytics: sent ")), 20f));
